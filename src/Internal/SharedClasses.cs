@@ -1,0 +1,292 @@
+using System;
+using System.ServiceModel;
+using System.ServiceModel.Configuration;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Dispatcher;
+using System.Xml;
+using System.Runtime.Serialization;
+
+using SpeechMagic.InterActive.RemoteSMAPI;
+
+namespace SpeechMagic.InterActive.Internal
+{
+
+    // ----------------------------------------------------------------------
+    /// <summary>
+    /// Custom Error Handler which propagates Session Tanager/Remote SMAPI exceptions
+    /// </summary>
+    // ----------------------------------------------------------------------
+    public class ExtendedServiceErrorHandler : System.ServiceModel.Dispatcher.IErrorHandler
+    {
+        #region IErrorHandler Members
+
+        bool IErrorHandler.HandleError(Exception error)
+        {
+            if (error is FaultException)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        void IErrorHandler.ProvideFault(Exception error, MessageVersion version, ref Message fault)
+        {
+            if (!(error is FaultException))
+            {
+                FaultCode code;
+                FaultReason reason;
+
+                // Do not wrap SM exceptions, propagate server-side exception directly to client.
+                if (error is RemoteSMAPIException)
+                {
+                    code = new FaultCode(((RemoteSMAPIException)error).GetError().ToString());
+                    reason = new FaultReason("RemoteSMAPIException");
+                }
+                else
+                {
+                    code = new FaultCode("Sender");
+                    reason = new FaultReason(error.Message);
+                }
+
+                MessageFault faultMsg = MessageFault.CreateFault(code, reason, error, new NetDataContractSerializer());
+                fault = Message.CreateMessage(version, faultMsg, null);
+            }
+        }
+
+        #endregion
+    }
+
+
+
+
+
+    // ----------------------------------------------------------------------
+    /// <summary>
+    /// Custom Client Inspector which propagates session tanager/SMAPI exceptions
+    /// </summary>
+    // ----------------------------------------------------------------------
+    public class ExtendedClientMessageInspector : System.ServiceModel.Dispatcher.IClientMessageInspector
+    {
+        // -------------------------------------
+        /// <summary>
+        /// Restores a previously serialized exception from a detail element.
+        /// </summary>
+        // ------------------------------------- 
+        private static object ReadFaultDetail(System.ServiceModel.Channels.Message reply)
+        {
+            using (XmlDictionaryReader bodyReader = reply.GetReaderAtBodyContents())
+            {
+                while (bodyReader.Read())
+                {
+                    if (bodyReader.NodeType == XmlNodeType.Element && bodyReader.LocalName == "Detail")
+                        break;
+                }
+
+                if (bodyReader.NodeType != XmlNodeType.Element || bodyReader.LocalName != "Detail")
+                    return null; // Not a SOAP fault message, or no details
+
+                if (!bodyReader.Read())
+                    return null;
+
+                NetDataContractSerializer serializer = new NetDataContractSerializer();
+
+                try
+                {
+                    return serializer.ReadObject(bodyReader);
+                }
+                catch (System.IO.FileNotFoundException)
+                {
+                    // Details couldn't be deserialized, as we don't have the assemblies the custom 
+                    // exceptions the server sent us are placed in.
+
+                    // Try to find cause of fault
+                    return null;
+                }
+            }
+        }
+
+        #region IClientMessageInspector Members
+        void IClientMessageInspector.AfterReceiveReply(ref Message reply, object correlationState)
+        {
+            if (reply.IsFault)
+            {
+                Exception result = null;
+
+                // Try to propagate original exception that was thrown on server side
+                try
+                {
+                    MessageBuffer buffer = reply.CreateBufferedCopy(int.MaxValue);
+
+                    // The following is used to get fault reason
+                    reply = buffer.CreateMessage();
+
+                    // The following is used to deserialize exception
+                    Message cleanFaultMessage = buffer.CreateMessage();
+                    result = ReadFaultDetail(cleanFaultMessage) as Exception;
+                }
+                catch (Exception)
+                {
+                    // Use below code to locate error reason
+                }
+
+                if (result == null)
+                {
+                    // As the exception we want to throw was not serializable through WCF,
+                    // we use the fault reason to re-create it
+
+                    try
+                    {
+                        FaultException ex = new FaultException(MessageFault.CreateFault(reply, int.MaxValue));
+
+                        // Custom exceptions.
+                        if (ex.Reason.ToString() == "RemoteSMAPIException")
+                        {
+                            RemoteSMAPIException exx = new RemoteSMAPIException
+                                ((Errors)Enum.Parse(typeof(Errors), ex.Code.Name));
+                            result = exx;
+                        }
+                        // Built-in (security).
+                        else if (ex.Reason.ToString() == "Access is denied.")
+                        {
+                            // Only one authorization occurance currently in Session Tanager,
+                            // can safely use INSUFFICIENT_RIGHTS.
+                            RemoteSMAPIException exx = new RemoteSMAPIException(Errors.INSUFFICIENT_RIGHTS);
+                            result = exx;
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+
+                if (result == null)
+                {
+                    // If this point is reached we don't have information on error, hence we cannot throw
+                    // a descriptive error.                     
+                    result = new RemoteSMAPIException(Errors.INTERNAL);
+                }
+
+                throw result;
+            }
+        }
+
+        object IClientMessageInspector.BeforeSendRequest(ref Message request, System.ServiceModel.IClientChannel channel)
+        {
+            return null;
+        }
+        #endregion
+    }
+
+
+
+    // ======================================================================
+    /// <summary>
+    /// This class defines helper methods which are commonly used by the
+    /// logging implementation.
+    /// </summary>
+    // ======================================================================
+    [System.Runtime.InteropServices.ComVisible(false)]
+    public class SharedLogging
+    {
+
+        // ------------------------------------------------------------------
+        /// <summary>
+        /// Writes the details of an exception to a string.
+        /// </summary>
+        // ------------------------------------------------------------------
+        public static string FormatException(Exception ex)
+        {
+            string result = "";
+
+            try
+            {
+                if (ex.GetType() == typeof(SpeechMagic.InterActive.RemoteSMAPI.RemoteSMAPIException))
+                {
+                    SpeechMagic.InterActive.RemoteSMAPI.RemoteSMAPIException smEx = (SpeechMagic.InterActive.RemoteSMAPI.RemoteSMAPIException)ex;
+                    result += "=== Remote SMAPI exception details ===\n";
+                    result += string.Format("Remote SMAPI error {0} ({1})\n",
+                        smEx.GetError().ToString(),
+                        smEx.ToString());
+                }
+                else
+                {
+                    result += "=== Exception details ===\n";
+                }
+                result += "Message:\n";
+                result += ex.Message + "\n\n";
+                result += "Stack trace:\n";
+                result += ex.StackTrace + "\n";
+                result += "=========================\n";
+            }
+            catch
+            {
+                result += "<error>";
+            }
+
+            return result;
+        }
+
+
+        // ------------------------------------------------------------------
+        /// <summary>
+        /// Converts a list of arguments to a string.
+        /// <br></br>
+        ///
+        /// The following formats are used:
+        /// <ul>
+        ///      <li> a string will by surrounded by &lt; &gt; if it follows another entry</li>
+        /// <li> If the following entry is a string, then the entries are
+        ///      seperated by ':'
+        /// </li>
+        /// </ul>
+        /// </summary>
+        // ------------------------------------------------------------------
+        public static string FormatArgs(params object[] args)
+        {
+            string result = "";
+            bool beginOfEntry = true;
+            bool firstEntry = true;
+
+            foreach (object arg in args)
+            {
+                if (beginOfEntry)
+                {
+                    beginOfEntry = false;
+                    if (arg.GetType() != typeof(string)) { break; }
+                    else
+                    {
+                        if (firstEntry)
+                        {
+                            firstEntry = false;
+                        }
+                        else
+                        {
+                            result += ", ";
+                        }
+                        result += (string)arg + ": ";
+                    }
+                }
+                else
+                {
+                    beginOfEntry = true;
+                    if (arg == null)
+                        result += "null";
+                    else if (arg.GetType() == typeof(string))
+                    {
+                        result += "<" + (string)arg + ">";
+                    }
+                    else
+                    {
+                        result += arg.ToString();
+                    }
+                }
+            }
+            return result;
+        }
+
+
+
+
+    }
+}
