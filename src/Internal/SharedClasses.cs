@@ -63,6 +63,76 @@ namespace SpeechMagic.InterActive.Internal
 
     // ----------------------------------------------------------------------
     /// <summary>
+    /// Endpoint behavior which installs the custom client inspector on a proxy
+    /// and the custom error handler on a service endpoint
+    /// </summary>
+    // ----------------------------------------------------------------------
+    public class ExtendedServiceBehavior : System.ServiceModel.Description.IEndpointBehavior
+    {
+        #region IEndpointBehavior Members
+
+        void System.ServiceModel.Description.IEndpointBehavior.AddBindingParameters(System.ServiceModel.Description.ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
+        {
+            // Mono creates no serializer behavior of its own and then passes no known types to the serializer
+            foreach (System.ServiceModel.Description.OperationDescription operation in endpoint.Contract.Operations)
+            {
+                if (operation.Behaviors.Find<System.ServiceModel.Description.DataContractSerializerOperationBehavior>() == null)
+                {
+                    operation.Behaviors.Add(new KnownTypesSerializerOperationBehavior(operation));
+                }
+            }
+        }
+
+        void System.ServiceModel.Description.IEndpointBehavior.ApplyClientBehavior(System.ServiceModel.Description.ServiceEndpoint endpoint, ClientRuntime clientRuntime)
+        {
+            clientRuntime.MessageInspectors.Add(new ExtendedClientMessageInspector());
+        }
+
+        void System.ServiceModel.Description.IEndpointBehavior.ApplyDispatchBehavior(System.ServiceModel.Description.ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
+        {
+            endpointDispatcher.ChannelDispatcher.ErrorHandlers.Add(new ExtendedServiceErrorHandler());
+        }
+
+        void System.ServiceModel.Description.IEndpointBehavior.Validate(System.ServiceModel.Description.ServiceEndpoint endpoint)
+        {
+        }
+
+        #endregion
+    }
+
+
+
+    // ----------------------------------------------------------------------
+    /// <summary>
+    /// Serializer behavior which hands the operation's known types to the serializer
+    /// </summary>
+    // ----------------------------------------------------------------------
+    public class KnownTypesSerializerOperationBehavior : System.ServiceModel.Description.DataContractSerializerOperationBehavior
+    {
+        private readonly System.ServiceModel.Description.OperationDescription m_oOperation;
+
+        public KnownTypesSerializerOperationBehavior(System.ServiceModel.Description.OperationDescription operation)
+            : base(operation)
+        {
+            m_oOperation = operation;
+            MaxItemsInObjectGraph = Int32.MaxValue;
+        }
+
+        public override XmlObjectSerializer CreateSerializer(Type type, string name, string ns, System.Collections.Generic.IList<Type> knownTypes)
+        {
+            return base.CreateSerializer(type, name, ns, System.Linq.Enumerable.ToList(System.Linq.Enumerable.Union(knownTypes, m_oOperation.KnownTypes)));
+        }
+
+        public override XmlObjectSerializer CreateSerializer(Type type, XmlDictionaryString name, XmlDictionaryString ns, System.Collections.Generic.IList<Type> knownTypes)
+        {
+            return base.CreateSerializer(type, name, ns, System.Linq.Enumerable.ToList(System.Linq.Enumerable.Union(knownTypes, m_oOperation.KnownTypes)));
+        }
+    }
+
+
+
+    // ----------------------------------------------------------------------
+    /// <summary>
     /// Custom Client Inspector which propagates session tanager/SMAPI exceptions
     /// </summary>
     // ----------------------------------------------------------------------

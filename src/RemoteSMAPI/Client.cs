@@ -939,7 +939,7 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
                     }
 
                     // update current index
-                    m_iCurrentServerIndex = iCurrentIndexSearch;
+                    m_iCurrentServerIndex = m_oServerList.IndexOf(oSelectedServerInfo);
 
                     LogInfo(MethodBase.GetCurrentMethod().Name, String.Format("Preferred server has been selected (index: {0}, {1})", m_iCurrentServerIndex, oSelectedServerInfo));
 
@@ -3305,7 +3305,7 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
                 String sErrorText;
 
                 uint uiErrorCode = unchecked((uint)errorCode);
-                uint uiErrorBase = unchecked((uint)Errors.REMOTE_SMAPI_BASE);
+                uint uiErrorBase = unchecked((uint)Errors.REMOTE_SMAPI_ERROR_BASE);
 
                 // check whether any of the known error codes has been passed
                 if (uiErrorCode >= uiErrorBase && uiErrorCode < uiErrorBase + 999)
