@@ -137,11 +137,11 @@ namespace SpeechMagic.InterActive.Internal
         Unassign
     }
 
-    /// <summary>The actions of AssignSystemTask, sent in place of an EnumAction.</summary>
+    /// <summary>The actions of AssignSystemTask, sent in place of an EnumAction, whose values they take so that they serialize.</summary>
     public enum EnumActionEx
     {
-        Assign,
-        Unassign
+        Assign = (int)EnumAction.SystemTasks,
+        Unassign = (int)EnumAction.Workstations
     }
 
     /// <summary>What InstallConText does with the ConText.</summary>

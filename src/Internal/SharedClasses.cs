@@ -86,6 +86,12 @@ namespace SpeechMagic.InterActive.Internal
         void System.ServiceModel.Description.IEndpointBehavior.ApplyClientBehavior(System.ServiceModel.Description.ServiceEndpoint endpoint, ClientRuntime clientRuntime)
         {
             clientRuntime.MessageInspectors.Add(new ExtendedClientMessageInspector());
+
+            // Mono reads the detail of an undeclared fault as ExceptionDetail: let it keep the serialized exception as XML
+            foreach (ClientOperation operation in clientRuntime.Operations)
+            {
+                operation.FaultContractInfos.Add(new FaultContractInfo(operation.Action + "Fault", typeof(XmlElement)));
+            }
         }
 
         void System.ServiceModel.Description.IEndpointBehavior.ApplyDispatchBehavior(System.ServiceModel.Description.ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
@@ -127,6 +133,68 @@ namespace SpeechMagic.InterActive.Internal
         {
             return base.CreateSerializer(type, name, ns, System.Linq.Enumerable.ToList(System.Linq.Enumerable.Union(knownTypes, m_oOperation.KnownTypes)));
         }
+    }
+
+
+
+    // ----------------------------------------------------------------------
+    /// <summary>
+    /// Proxy around a client channel which hands a fault to the custom client inspector,
+    /// as Mono throws the fault before its inspectors see the reply
+    /// </summary>
+    // ----------------------------------------------------------------------
+    public class ExtendedClientProxy : System.Runtime.Remoting.Proxies.RealProxy, System.Runtime.Remoting.IRemotingTypeInfo
+    {
+        private readonly object m_oChannel;
+
+        private ExtendedClientProxy(Type type, object channel)
+            : base(type)
+        {
+            m_oChannel = channel;
+        }
+
+        public static T Create<T>(T channel)
+        {
+            return (T)new ExtendedClientProxy(typeof(T), channel).GetTransparentProxy();
+        }
+
+        public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+        {
+            System.Runtime.Remoting.Messaging.IMethodCallMessage call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+            object[] args = call.Args;
+
+            try
+            {
+                object result = call.MethodBase.Invoke(m_oChannel, args);
+                return new System.Runtime.Remoting.Messaging.ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+            }
+            catch (System.Reflection.TargetInvocationException ex)
+            {
+                Exception error = ex.InnerException;
+
+                if (error is FaultException)
+                {
+                    Message reply = Message.CreateMessage(MessageVersion.Default, ((FaultException)error).CreateMessageFault(), ((FaultException)error).Action);
+                    try
+                    {
+                        ((IClientMessageInspector)new ExtendedClientMessageInspector()).AfterReceiveReply(ref reply, null);
+                    }
+                    catch (Exception mapped)
+                    {
+                        error = mapped;
+                    }
+                }
+
+                return new System.Runtime.Remoting.Messaging.ReturnMessage(error, call);
+            }
+        }
+
+        bool System.Runtime.Remoting.IRemotingTypeInfo.CanCastTo(Type fromType, object o)
+        {
+            return fromType.IsInstanceOfType(m_oChannel);
+        }
+
+        string System.Runtime.Remoting.IRemotingTypeInfo.TypeName { get; set; }
     }
 
 

@@ -1794,7 +1794,7 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
                         throw;
                     }
 
-                    oServerInfo.oRemoteSMAPIProxy = factory.CreateChannel(new EndpointAddress(url));
+                    oServerInfo.oRemoteSMAPIProxy = ExtendedClientProxy.Create(factory.CreateChannel(new EndpointAddress(url)));
                     ((IContextChannel)oServerInfo.oRemoteSMAPIProxy).OperationTimeout = new TimeSpan(3, 0, 0);
                 }
                 catch (Exception ex)

@@ -557,7 +557,7 @@ namespace SpeechMagic.InterActive.RemoteSMAPI.StandIn
                 SetStatus(oJob, JobStatus.RecognitionPending);
                 m_oJobs[jobInfo.JobName] = oJob;
             }
-            ThreadPool.QueueUserWorkItem(delegate { Recognize(oJob, oWave); });
+            new Thread(delegate () { Recognize(oJob, oWave); }) { IsBackground = true }.Start();
         }
 
         /// <summary>The stand-in's recognition: the recognized text describes the sound.</summary>
