@@ -83,7 +83,7 @@ namespace MsWord9
         private static string ReadRtf(string rtf)
         {
             // drop destination groups such as font and colour tables, then control words and braces
-            string text = Regex.Replace(rtf, @"\{\\\*?\\(fonttbl|colortbl|stylesheet|info)[^{}]*(\{[^{}]*\}[^{}]*)*\}", "");
+            string text = Regex.Replace(rtf, @"\{(\\\*)?\\(fonttbl|colortbl|stylesheet|info)[^{}]*(\{[^{}]*\}[^{}]*)*\}", "");
             text = Regex.Replace(text, @"\\par[d]?\s?", "\r\n");
             text = Regex.Replace(text, @"\\'([0-9a-fA-F]{2})", m => ((char)Convert.ToInt32(m.Groups[1].Value, 16)).ToString());
             text = Regex.Replace(text, @"\\[a-zA-Z]+-?\d* ?", "");

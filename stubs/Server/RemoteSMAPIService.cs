@@ -801,6 +801,7 @@ namespace SpeechMagic.InterActive.RemoteSMAPI.StandIn
                     oJob.Info.Author = GetUser(oAttributes[SRDAttribute.AuthorName.ToString()]).Info.UserName;
                     oJob.Info.ConText = oAttributes[SRDAttribute.ConTextName.ToString()];
                     oJob.Info.JobDescription = oAttributes[SRDAttribute.Description.ToString()];
+                    oJob.Info.InputChannel = AllChannels().FirstOrDefault(c => ChannelKey(c) == oAttributes[SRDAttribute.InputChannel.ToString()]);
                     oJob.Info.SpeechFileLength = Wave.Read(oJob.SoundFile).LengthMilliseconds;
                     m_oJobs[sJobName] = oJob;
                 }
