@@ -27,6 +27,9 @@ public class ClientTests : IClassFixture<ServerFixture>
         Assert.True(oClient.CheckPassword(sUser, "pw-" + sUser));
         Assert.False(oClient.CheckPassword(sUser, "wrong"));
         oClient.Close();
+        oClient.Open(new[] { "net.tcp://" + m_oServer.Address + "/RemoteSMAPI" });
+        Assert.True(oClient.CheckPassword(sUser, "pw-" + sUser));
+        oClient.Close();
         Assert.Equal(Errors.NO_CONNECTION, ErrorOf(() => new Client().Open(new[] { "localhost:" + ServerFixture.FreePort() })));
     }
 

@@ -179,6 +179,7 @@ namespace SpeechMagic.InterActive.Internal
                     rule = new System.Security.AccessControl.EventWaitHandleAccessRule(str, System.Security.AccessControl.EventWaitHandleRights.Modify | System.Security.AccessControl.EventWaitHandleRights.Synchronize, System.Security.AccessControl.AccessControlType.Allow);
                     ewhSecurity.AddAccessRule(rule);
                     ewh.SetAccessControl(ewhSecurity);
+                    ewh.Dispose();
                     ewh = System.Threading.EventWaitHandle.OpenExisting(eventName);
 
 

@@ -208,6 +208,25 @@ namespace SpeechMagic.InterActive.Internal
     {
         // -------------------------------------
         /// <summary>
+        /// Lets the serializer create only exceptions and the plain values they carry.
+        /// </summary>
+        // -------------------------------------
+        private class ExceptionSerializationBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                // "0" stands for the core library
+                Type type = Type.GetType(typeName + ", " + (assemblyName == "0" ? typeof(object).Assembly.FullName : assemblyName), false);
+
+                if (type == null || !(typeof(Exception).IsAssignableFrom(type) || type.IsPrimitive || type == typeof(string) || type == typeof(byte[])))
+                    throw new SerializationException(String.Format("Type {0} is not expected in a fault detail", typeName));
+
+                return type;
+            }
+        }
+
+        // -------------------------------------
+        /// <summary>
         /// Restores a previously serialized exception from a detail element.
         /// </summary>
         // ------------------------------------- 
@@ -228,6 +247,7 @@ namespace SpeechMagic.InterActive.Internal
                     return null;
 
                 NetDataContractSerializer serializer = new NetDataContractSerializer();
+                serializer.Binder = new ExceptionSerializationBinder();
 
                 try
                 {

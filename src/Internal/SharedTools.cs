@@ -116,7 +116,7 @@ namespace SpeechMagic.InterActive.Internal
             try
             {
                 String temp = SharedTools.TrunctedAddress(address);
-                return int.Parse(temp.Substring(temp.IndexOf(':') + 1));
+                return int.Parse(temp.Substring(temp.IndexOf(':') + 1).Split('/', '\\')[0]);
             }
             catch
             {

@@ -2196,13 +2196,14 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
 
                             // transfer known servers to the new list (after filtering, see above)
                             ServerInfo oTempServerInfo;
+                            string sCombinedAddress = new ServerInfo() { sAddress = SharedTools.BaseAddress(sConnectionName), iPort = iConnectionPort, bHTTPS = SharedTools.IsHTTPS(sConnectionName) }.CombinedAddress;
 
-                            if (oExistingConnectionsLookup.TryGetValue(sConnectionName, out oTempServerInfo))
+                            if (oExistingConnectionsLookup.TryGetValue(sCombinedAddress, out oTempServerInfo))
                             {
                                 LogInfo(MethodBase.GetCurrentMethod().Name, String.Format("Registering known server (<{0}>)", oTempServerInfo));
 
                                 m_oServerList.Add(oTempServerInfo);
-                                oExistingConnectionsLookup.Remove(sConnectionName);
+                                oExistingConnectionsLookup.Remove(sCombinedAddress);
                                 continue;
                             }
 
@@ -3827,7 +3828,23 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
                 {
                     // the remote file gets the text extension since the text file is created on the client
                     sTempFileName = Path.ChangeExtension(sTempFileName, TEXT_FILE_EXTENSION);
-                    WriteFile(proxy, sRequestId, ConvertWordToTxt(inputFileName) , sTempFileName); 
+                    string sLocalTextFileName = ConvertWordToTxt(inputFileName);
+
+                    try
+                    {
+                        WriteFile(proxy, sRequestId, sLocalTextFileName, sTempFileName);
+                    }
+                    finally
+                    {
+                        try
+                        {
+                            Delete(sLocalTextFileName);
+                        }
+                        catch (Exception ex)
+                        {
+                            LogWarning(MethodBase.GetCurrentMethod().Name, String.Format("Deleting local file failed (file name: <{0}>) -> orphaned temp file", sLocalTextFileName), ex);
+                        }
+                    }
                 }
                 else
                 {
@@ -4121,7 +4138,7 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
                     LicenseKey = "",
                     LicenseOwner = "",
                     LicenseOwnerCompany = "",
-                    UseConTextNameAsSuffix = false
+                    UseConTextNameAsSuffix = useConTextNameAsSuffix
                 };
 
                 var oRemoteSMAPIProxy = GetProxy(sRequestId);
@@ -4298,6 +4315,8 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
                         oRemoteSMAPIProxy.ImportAcousticReference(sRequestId, userMappings, sRemoteDir, ImportAcousticReferenceMode.Full, 0);
                     }
                 );
+
+                oLog.m_bSucceeded = true;
             }
         }
 
@@ -4362,6 +4381,8 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
                         oRemoteSMAPIProxy.ImportConTextData(sRequestId, conText, userMappings, sRemoteDir, iImportMode, 0);
                     }
                 );
+
+                oLog.m_bSucceeded = true;
             }
         }
 
@@ -4855,6 +4876,8 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
         // convert Word documents to txt
         private string ConvertWordToTxt(string sFileName)
         {
+            MsWord9.Application oMsWord = null;
+
             try
             {
                 string sTempFileName = Path.ChangeExtension(GetTempFileName(sFileName, true), TEXT_FILE_EXTENSION);
@@ -4863,7 +4886,7 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
                 object txtFilePath = sTempFileName;
                 object oWordTxtFormat = WdSaveFormat.wdFormatText;
 
-                MsWord9.Application oMsWord = new MsWord9.Application();
+                oMsWord = new MsWord9.Application();
 
                 oMsWord.Visible = false;
                 MsWord9.Document oMsWordDoc = oMsWord.Application.Documents.Open(ref orgFilePath,
@@ -4886,6 +4909,21 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
             catch (Exception ex)
             {
                 LogWarning(MethodBase.GetCurrentMethod().Name, "Converting word document as text", ex);
+
+                if (oMsWord != null)
+                {
+                    object missing = System.Reflection.Missing.Value;
+
+                    try
+                    {
+                        oMsWord.Quit(ref missing, ref missing, ref missing);
+                    }
+                    catch (Exception exQuit)
+                    {
+                        LogWarning(MethodBase.GetCurrentMethod().Name, "Quitting word failed", exQuit);
+                    }
+                }
+
                 throw new RemoteSMAPIException(Errors.MS_WORD_NOT_ADEQUATE);
             }
 
