@@ -400,23 +400,23 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
             }
 
             // try to create directory info -> check exceptions
-            DirectoryInfo sDirInfo = null;
+            DirectoryInfo oDirInfo = null;
 
             try
             {
-                sDirInfo = new DirectoryInfo(sDirectoryName);
+                oDirInfo = new DirectoryInfo(sDirectoryName);
             }
             catch
             {
             }
 
-            if (sDirInfo == null)
+            if (oDirInfo == null)
             {
                 throw new RemoteSMAPIException(Errors.DIRECTORY_NOT_FOUND);
             }
 
             // check for existence -> fail if not found
-            if (sDirInfo.Exists == false)
+            if (oDirInfo.Exists == false)
             {
                 throw new RemoteSMAPIException(Errors.DIRECTORY_NOT_FOUND);
             }
@@ -425,7 +425,7 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
             if (bMustBeEmpty)
             {
                 // check for any files or subdirectories
-                if (sDirInfo.GetDirectories().Length > 0 || sDirInfo.GetFiles().Length > 0)
+                if (oDirInfo.GetDirectories().Length > 0 || oDirInfo.GetFiles().Length > 0)
                 {
                     throw new RemoteSMAPIException(Errors.DIRECTORY_NOT_EMPTY);
                 }
@@ -453,29 +453,29 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
             }
 
             // try to create fileinfo -> check exceptions
-            FileInfo sFileInfo = null;
+            FileInfo oFileInfo = null;
 
             try
             {
-                sFileInfo = new FileInfo(sFileName);
+                oFileInfo = new FileInfo(sFileName);
             }
             catch
             {
             }
 
-            if (sFileInfo == null)
+            if (oFileInfo == null)
             {
                 throw new RemoteSMAPIException(Errors.FILEIO);
             }
 
             // if file is required -> check existence -> fail if not found
-            if (bHasToExist && sFileInfo.Exists == false)
+            if (bHasToExist && oFileInfo.Exists == false)
             {
                 throw new RemoteSMAPIException(Errors.FILE_DOES_NOT_EXIST);
             }
 
             // if file must not exist -> fail on existence
-            if (bMustNotExist && sFileInfo.Exists == true)
+            if (bMustNotExist && oFileInfo.Exists == true)
             {
                 throw new RemoteSMAPIException(Errors.FILEIO);
             }
@@ -4465,8 +4465,8 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
         /// <param name="userName">The user whose iTrain data are enumerated.</param>
         public InputChannel[] EnumItrainData(String userName)
         {
-            EnumItrainData(userName, out ArrayList installedLanguages);
-            return (InputChannel[])installedLanguages.ToArray(typeof(InputChannel));
+            EnumItrainData(userName, out ArrayList oInputChannels);
+            return (InputChannel[])oInputChannels.ToArray(typeof(InputChannel));
         }
 
         private void EnumItrainData(String userName, out ArrayList channelList)
