@@ -76,7 +76,7 @@ namespace SpeechMagic.InterActive.Internal
         {
 
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            uint outPut = (uint)16;
+            uint outPut = 16;
             if (Win32Api.GetComputerName(sb, out outPut))
             {
 
@@ -96,7 +96,7 @@ namespace SpeechMagic.InterActive.Internal
         public static string GetFullComputerName()
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder(260);
-            uint ssize = (uint)260;
+            uint ssize = 260;
 
             if (Win32Api.GetComputerNameEx(Win32Api.COMPUTER_NAME_FORMAT.ComputerNameDnsFullyQualified, sb, ref ssize))
             {

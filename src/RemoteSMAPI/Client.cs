@@ -136,7 +136,7 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
             /// The cached penalty value of the remote server.
             /// </summary>
             public int iPenalty = int.MaxValue;
-            public int iPort = 9070;
+            public int iPort = SServerData.DEFAULT_PORT;
             public string sUserName = String.Empty;
             public string sPassword = String.Empty;
         }
@@ -1781,7 +1781,7 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
                         // relax MaxItemsInObjectGraph quota
                         foreach (OperationDescription ops in factory.Endpoint.Contract.Operations)
                         {
-                            DataContractSerializerOperationBehavior dataContractBehavior = ops.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+                            DataContractSerializerOperationBehavior dataContractBehavior = ops.Behaviors.Find<DataContractSerializerOperationBehavior>();
                             if (dataContractBehavior != null)
                             {
                                 dataContractBehavior.MaxItemsInObjectGraph = Int32.MaxValue;
@@ -3306,13 +3306,13 @@ namespace SpeechMagic.InterActive.RemoteSMAPI
                 String sErrorText;
 
                 uint uiErrorCode = unchecked((uint)errorCode);
-                uint uiErrorBase = unchecked((uint)Errors.REMOTE_SMAPI_ERROR_BASE);
+                uint uiErrorBase = (uint)Errors.REMOTE_SMAPI_ERROR_BASE;
 
                 // check whether any of the known error codes has been passed
-                if (uiErrorCode >= uiErrorBase && uiErrorCode < uiErrorBase + 999)
+                if (uiErrorCode >= uiErrorBase && uiErrorCode < (uint)Errors.REMOTE_SMAPI_ERROR_LAST)
                 {
                     // map to the local constant array representation
-                    if (uiErrorCode <= unchecked((uint)Errors.SERVER_NOT_REGISTERED))
+                    if (uiErrorCode <= (uint)Errors.SERVER_NOT_REGISTERED)
                     {
                         // map to the corresponding value from the underlying local array
                         sErrorText = REMOTE_SMAPI_ERROR_STRINGS[uiErrorCode - uiErrorBase - 1];
